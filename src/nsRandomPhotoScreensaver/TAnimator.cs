@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -13,6 +15,82 @@ namespace nsRandomPhotoScreensaver
         private int xsize, ysize, xmax, ymax, xmin, ymin;
         private int frameNr, maxFrames;
         private int animType, direction;
+        private static Random random = new Random ();
+
+
+        /// <summary>
+        /// Fills grid[monitor, x, y] with the frame at which each block appears. animType 1 is a
+        /// wipe column by column, 2 random blocks, 3 a spiral ring by ring from the edge inward,
+        /// 0 one of these at random; any other value shows the picture at once on a 1 x 1 grid.
+        /// direction reverses the wipe and turns the spiral inside-out.
+        /// </summary>
+        public TAnimator (int animType, int monitors)
+        {
+            int i, j, k, frame;
+
+            if (animType == 0)
+                animType = random.Next (1, 4);
+            this.animType = animType;
+            direction = random.Next (2);
+            xsize = 7;
+            ysize = 5;
+            if (animType < 1 || animType > 3)
+                xsize = ysize = 1;
+            grid = new int[monitors, xsize, ysize];
+
+            for (i = 0; i < monitors; i++)
+            {
+                if (animType == 1)
+                    for (j = 0; j < xsize; j++)
+                        for (k = 0; k < ysize; k++)
+                            grid[i,j,k] = direction == 0 ? j : xsize - 1 - j;
+                else if (animType == 2)
+                {
+                    ArrayList frames = new ArrayList ();
+                    for (frame = 0; frame < xsize * ysize; frame++)
+                        frames.Add (frame);
+                    for (j = 0; j < xsize; j++)
+                        for (k = 0; k < ysize; k++)
+                        {
+                            frame = random.Next (frames.Count);
+                            grid[i,j,k] = (int) frames[frame];
+                            frames.RemoveAt (frame);
+                        }
+                }
+                else if (animType == 3)
+                {
+                    frame = 0;
+                    xmin = 0;
+                    xmax = xsize - 1;
+                    ymin = 0;
+                    ymax = ysize - 1;
+                    while (xmin <= xmax && ymin <= ymax)
+                    {
+                        for (j = xmin; j <= xmax; j++)
+                            grid[i,j,ymin] = frame++;
+                        for (k = ymin + 1; k <= ymax; k++)
+                            grid[i,xmax,k] = frame++;
+                        for (j = xmax - 1; ymin < ymax && j >= xmin; j--)
+                            grid[i,j,ymax] = frame++;
+                        for (k = ymax - 1; xmin < xmax && k > ymin; k--)
+                            grid[i,xmin,k] = frame++;
+                        xmin++;
+                        xmax--;
+                        ymin++;
+                        ymax--;
+                    }
+                    if (direction == 1)
+                        for (j = 0; j < xsize; j++)
+                            for (k = 0; k < ysize; k++)
+                                grid[i,j,k] = frame - 1 - grid[i,j,k];
+                }
+            }
+
+            maxFrames = 0;
+            foreach (int blockFrame in grid)
+                maxFrames = Math.Max (maxFrames, blockFrame);
+            frameNr = 0;
+        }          // TAnimator
 
 
         /// <summary>
