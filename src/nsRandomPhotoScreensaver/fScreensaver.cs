@@ -12,7 +12,7 @@ namespace nsRandomPhotoScreensaver
     /// </summary>
     public class fScreensaver : Form
     {
-        internal fConfig config;
+        private fConfig config;
         internal TSaverMonitor[] saverMonitors;
         internal ArrayList photos = new ArrayList ();
         private TAnimator animator;
