@@ -130,6 +130,7 @@ namespace nsRandomPhotoScreensaver
                                 g.DrawImage (saverMonitors[i].buffers[1], j * blockw, k * blockh, r, GraphicsUnit.Pixel);
                             }
                 }
+                g.Dispose ();
             }
 
             frameNr++;
