@@ -75,22 +75,22 @@ public class SettingsTests
     [Fact]
     public void CaptionPositionFromWordsIndicesAndEnumsBackToWords()
     {
-        Assert.Equal("Left Top", new TTextPosition("left", "TOP").getTetPositionXY());
-        Assert.Equal("Right Bottom", new TTextPosition(2, 2).getTetPositionXY());
-        Assert.Equal("Middle Random", new TTextPosition(THorizontal.tpXMiddle, TVertical.tpYRandom).getTetPositionXY());
-        Assert.Equal("Random Middle", new TTextPosition(" Random   Middle ").getTetPositionXY());
+        Assert.Equal("Left Top", new TTextPosition("left", "TOP").getTextPositionXY());
+        Assert.Equal("Right Bottom", new TTextPosition(2, 2).getTextPositionXY());
+        Assert.Equal("Middle Random", new TTextPosition(THorizontal.tpXMiddle, TVertical.tpYRandom).getTextPositionXY());
+        Assert.Equal("Random Middle", new TTextPosition(" Random   Middle ").getTextPositionXY());
     }
 
     [Fact]
     public void UnknownWordsGiveNoneAndUnknownIndicesChangeNothing()
     {
-        Assert.Equal("None None", new TTextPosition("Up", null).getTetPositionXY());
-        Assert.Equal("Left None", new TTextPosition("Left").getTetPositionXY());
-        Assert.Equal("Left None", new TTextPosition("Left Middle Top").getTetPositionXY());
+        Assert.Equal("None None", new TTextPosition("Up", null).getTextPositionXY());
+        Assert.Equal("Left None", new TTextPosition("Left").getTextPositionXY());
+        Assert.Equal("Left None", new TTextPosition("Left Middle Top").getTextPositionXY());
         TTextPosition position = new TTextPosition(0, 0);
         position.setPositionXY(4, -2);
-        Assert.Equal("Left Top", position.getTetPositionXY());
+        Assert.Equal("Left Top", position.getTextPositionXY());
         position.setPositionXY(-1, -1);
-        Assert.Equal("None None", position.getTetPositionXY());
+        Assert.Equal("None None", position.getTextPositionXY());
     }
 }

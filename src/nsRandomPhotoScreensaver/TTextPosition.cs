@@ -112,7 +112,7 @@ namespace nsRandomPhotoScreensaver
       /// Gives X before Y, e.g. "Left Top". setTextPositionXY parses this form back, so both must
       /// keep the same words and order.
       /// </summary>
-      public string getTetPositionXY()
+      public string getTextPositionXY()
       {
          string xPos;
          string yPos;
@@ -196,11 +196,11 @@ namespace nsRandomPhotoScreensaver
          this.x = x;
       }
 
-      public void setPositionY(int x)
+      public void setPositionY(int y)
       {
          // The same shift applies vertically: -1 gives None, 0 Top, 1 Middle, 2 Bottom and 3
          // Random. Any other index leaves y unchanged.
-         switch (x + 1)
+         switch (y + 1)
          {
             case (int)TVertical.tpYNone:
                this.y = TVertical.tpYNone;

@@ -53,7 +53,7 @@ namespace nsRandomPhotoScreensaver
          {
             Object value = photoFolder;
             photoFolder = (string)registry.Add(save, ref value, "PhotoFolder", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
-            value = save ? textPosition.getTetPositionXY() : null;
+            value = save ? textPosition.getTextPositionXY() : null;
             textPosition = new TTextPosition((string)registry.Add(save, ref value, "TextPosition", "Left Bottom"));
             registry.Add(save, ref font, "Font", font);
             value = metadataKeyFilter;
