@@ -23,10 +23,8 @@ public class AutoRegistry : System.IDisposable
    public void SetRegKey(string key)
    {
       this.key = key;
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(key);
-      rk = rk1;
-      rk1.Close();
+      rk = Registry.CurrentUser.CreateSubKey(key);
+      rk.Close();
    }
 
    /// <summary>
@@ -37,10 +35,8 @@ public class AutoRegistry : System.IDisposable
       registryKeys = new ArrayList();
       registryValues = new ArrayList();
       this.key = key;
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(key);
-      rk = rk1;
-      rk1.Close();
+      rk = Registry.CurrentUser.CreateSubKey(key);
+      rk.Close();
    }
 
    /// <summary>
@@ -49,10 +45,8 @@ public class AutoRegistry : System.IDisposable
    /// </summary>
    public Rectangle Add(bool save, ref Rectangle value, string name, Rectangle defaultValue)
    {
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.OpenSubKey(key, true);
-      rk = rk1;
-      if (rk1 != null)
+      rk = Registry.CurrentUser.OpenSubKey(key, true);
+      if (rk != null)
       {
          if (save)
          {
@@ -77,10 +71,8 @@ public class AutoRegistry : System.IDisposable
 
    public Font Add(bool save, ref Font value, string name, Font defaultValue)
    {
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.OpenSubKey(key, true);
-      rk = rk1;
-      if (rk1 != null)
+      rk = Registry.CurrentUser.OpenSubKey(key, true);
+      if (rk != null)
       {
          if (save)
          {
@@ -104,10 +96,8 @@ public class AutoRegistry : System.IDisposable
 
    public Object Add(bool save, ref Object value, string name, Object defaultValue)
    {
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.OpenSubKey(key, true);
-      rk = rk1;
-      if (rk1 != null)
+      rk = Registry.CurrentUser.OpenSubKey(key, true);
+      if (rk != null)
       {
          if (save)
          {
@@ -122,7 +112,7 @@ public class AutoRegistry : System.IDisposable
          {
             // Only loads are recorded in registryKeys and registryValues, in call order. Loading
             // the same name twice adds it twice.
-            value = rk1.GetValue(name, defaultValue);
+            value = rk.GetValue(name, defaultValue);
             registryKeys.Add(name);
             registryValues.Add(value);
          }
@@ -134,20 +124,18 @@ public class AutoRegistry : System.IDisposable
 
    public int Add(bool save, ref int value, string name, int defaultValue)
    {
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.OpenSubKey(key, true);
-      rk = rk1;
-      if (rk1 != null)
+      rk = Registry.CurrentUser.OpenSubKey(key, true);
+      if (rk != null)
       {
          if (save)
          {
-            rk1.SetValue(name, value);
+            rk.SetValue(name, value);
          }
          else
          {
             // The int is written as a DWORD. Convert.ToInt32 also accepts a numeric string stored
             // by hand.
-            value = Convert.ToInt32(rk1.GetValue(name, defaultValue));
+            value = Convert.ToInt32(rk.GetValue(name, defaultValue));
             registryKeys.Add(name);
             registryValues.Add(value);
          }
@@ -163,20 +151,18 @@ public class AutoRegistry : System.IDisposable
    /// </summary>
    public bool Add(bool save, bool value, string name, bool defaultValue)
    {
-      rk = null;
-      RegistryKey rk1 = Registry.CurrentUser.OpenSubKey(key, true);
-      rk = rk1;
-      if (rk1 != null)
+      rk = Registry.CurrentUser.OpenSubKey(key, true);
+      if (rk != null)
       {
          if (save)
          {
             // A bool is written as the string "True" or "False", which Convert.ToBoolean parses
             // back on load.
-            rk1.SetValue(name, value);
+            rk.SetValue(name, value);
          }
          else
          {
-            value = Convert.ToBoolean(rk1.GetValue(name, defaultValue));
+            value = Convert.ToBoolean(rk.GetValue(name, defaultValue));
             registryKeys.Add(name);
             registryValues.Add(value);
          }
