@@ -146,7 +146,6 @@ namespace nsRandomPhotoScreensaver
         }
 
 
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ended ()
         {
             return (frameNr > maxFrames);

@@ -11,15 +11,13 @@ namespace nsRandomPhotoScreensaver
 
     public partial class TMetadata : IDisposable
     {
-        // Fields
         private fConfig config;
         private bool success;
         private string filename;
         private unsafe Exiv2Image* exiv2Image;
         private Regex reKeyFilter;
 
-        // Methods
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             // The native image is released only on explicit disposal.
             if (disposing)
@@ -115,7 +113,6 @@ namespace nsRandomPhotoScreensaver
             Marshal.FreeHGlobal(ptr);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool match(string key, string filter)
         {
             // An empty key never matches, even against an empty filter.
@@ -126,8 +123,7 @@ namespace nsRandomPhotoScreensaver
             return false;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool match(string key, string filter, [MarshalAs(UnmanagedType.U1)] bool regexp)
+        public bool match(string key, string filter, bool regexp)
         {
             if (regexp)
             {

@@ -29,7 +29,7 @@ namespace nsRandomPhotoScreensaver
         /// The Exif, IPTC and XMP items whose key match(key, filter, regexp) accepts; none when
         /// the file could not be read.
         /// </summary>
-        public unsafe ArrayList find(string filter, [MarshalAs(UnmanagedType.U1)] bool regexp)
+        public unsafe ArrayList find(string filter, bool regexp)
         {
             ArrayList list = new ArrayList();
             if (this.success)
