@@ -69,23 +69,20 @@ namespace nsRandomPhotoScreensaver
 
         private unsafe void MarshalString(string s, f* os)
         {
-            sbyte* buffer;
-            sbyte* buffer2;
             IntPtr ptr = Marshal.StringToHGlobalAnsi(s);
             sbyte* pointer = (sbyte*) ptr.ToPointer();
-            buffer2 = buffer = pointer;
+            sbyte* end = pointer;
             if ((*pointer) != 0)
             {
                 do
                 {
-                    buffer2 = (sbyte*) &(buffer2[1]);
+                    end++;
                 }
-                while ((*buffer2) != 0);
+                while ((*end) != 0);
             }
             // Length in bytes, excluding the terminating null; an empty string gives 0.
-            int num = (int) (buffer2 - buffer);
-            Module1.el(os, pointer, (uint) num);
-            ptr = new IntPtr((void*) pointer);
+            uint length = (uint) (end - pointer);
+            Module1.el(os, pointer, length);
             // The ANSI copy is freed right after the call, so the callee must not keep the
             // pointer.
             Marshal.FreeHGlobal(ptr);
@@ -93,23 +90,20 @@ namespace nsRandomPhotoScreensaver
 
         private unsafe void MarshalString(string s, h* os)
         {
-            char* chPtr;
-            char* chPtr2;
             IntPtr ptr = Marshal.StringToHGlobalUni(s);
             char* pointer = (char*) ptr.ToPointer();
-            chPtr2 = chPtr = pointer;
+            char* end = pointer;
             if ((*pointer) != '\0')
             {
                 do
                 {
-                    chPtr2++;
+                    end++;
                 }
-                while ((*chPtr2) != '\0');
+                while ((*end) != '\0');
             }
             // Length in UTF-16 chars, not bytes, excluding the terminator.
-            uint num = (uint) ((int) (chPtr2 - chPtr));
-            Module1.ej(os, pointer, num);
-            ptr = new IntPtr((void*) pointer);
+            uint length = (uint) (end - pointer);
+            Module1.ej(os, pointer, length);
             Marshal.FreeHGlobal(ptr);
         }
 
